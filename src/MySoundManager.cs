@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MySoundManager : MonoBehaviour {
+
+	public AudioClip ClickSound;
+
+	public void PlaySoundClick()
+	{
+		gameObject.GetComponent<AudioSource>().PlayOneShot(ClickSound);
+	}
+}

@@ -1,0 +1,1 @@
+Word Puzzle|Find the word<br>in four pictures|puzzle.png|https://example.org/apps/puzzle|Number Quiz|Count fast|numbers.png|https://example.org/apps/numbers|Flag Game|Name the flag|flags.png|https://example.org/apps/flags
