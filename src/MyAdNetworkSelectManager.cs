@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 using System.Collections;
 
 public class MyAdNetworkSelectManager : MonoBehaviour {
@@ -32,18 +33,7 @@ public class MyAdNetworkSelectManager : MonoBehaviour {
 
 	public void ShowBanner_TryAnother()
 	{
-		bannerNetwork++;
-		if(bannerNetwork >= adNetworks.Length)
-		{
-			Debug.Log("MyAdNetworkSelectManager. No banner is shown");
-			return;
-		}
-		switch(adNetworks[bannerNetwork])
-		{
-			case "flurry": FlurryManager.ShowBanner(bannerSize); break;
-			case "inmobi": InmobiManagerBanner.ShowBanner(bannerSize); break;
-			default: ShowBanner_TryAnother(); break;
-		}
+		ShowThroughNextNetwork(ref bannerNetwork, "banner", () => FlurryManager.ShowBanner(bannerSize), () => InmobiManagerBanner.ShowBanner(bannerSize));
 	}
 
 	public void ShowInterstitial()
@@ -54,23 +44,26 @@ public class MyAdNetworkSelectManager : MonoBehaviour {
 
 	public void ShowInterstitial_TryAnother()
 	{
-		interstitialNetwork++;
-		if(interstitialNetwork >= adNetworks.Length)
+		ShowThroughNextNetwork(ref interstitialNetwork, "interstitial", FlurryManager.ShowInterstitial, InmobiManagerInterstitial.ShowInterstitial);
+	}
+
+	//Asks the next network of the order that this manager knows; a network without ads calls back the _TryAnother method
+	private void ShowThroughNextNetwork(ref int network, string adKind, Action showFlurry, Action showInmobi)
+	{
+		for(network++ ; network < adNetworks.Length ; network++)
 		{
-			Debug.Log("MyAdNetworkSelectManager. No interstitial is shown");
-			return;
+			switch(adNetworks[network])
+			{
+				case "flurry": showFlurry(); return;
+				case "inmobi": showInmobi(); return;
+			}
 		}
-		switch(adNetworks[interstitialNetwork])
-		{
-			case "flurry": FlurryManager.ShowInterstitial(); break;
-			case "inmobi": InmobiManagerInterstitial.ShowInterstitial(); break;
-			default: ShowInterstitial_TryAnother(); break;
-		}
+		Debug.Log("MyAdNetworkSelectManager. No " + adKind + " is shown");
 	}
 
 	public void DestroyBanner()
 	{
-		switch(adNetworks[System.Math.Min(bannerNetwork, adNetworks.Length - 1)])
+		switch(adNetworks[Math.Min(bannerNetwork, adNetworks.Length - 1)])
 		{
 			case "flurry": FlurryManager.DestroyBanner(); break;
 			case "inmobi": InmobiManagerBanner.DestroyBanner(); break;

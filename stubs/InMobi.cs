@@ -19,15 +19,15 @@ public static class InMobiAndroid
 	public static void loadBanner(string bannerName)
 	{
 		if (hasAds) Console.WriteLine("InMobi banner shown " + bannerName);
-		else if (InMobiAndroidManager.onBannerRequestFailedEvent != null) InMobiAndroidManager.onBannerRequestFailedEvent("no fill");
+		else InMobiAndroidManager.onBannerRequestFailedEvent?.Invoke("no fill");
 	}
 
 	public static void destroyBanner(string bannerName) { Console.WriteLine("InMobi destroyBanner " + bannerName); }
 
 	public static void loadInterstitial(long placementId, string interstitialName, string keywords, Dictionary<string, string> parameters)
 	{
-		if (hasAds && InMobiAndroidManager.onInterstitialLoadedEvent != null) InMobiAndroidManager.onInterstitialLoadedEvent();
-		else if (!hasAds && InMobiAndroidManager.onInterstitialFailedEvent != null) InMobiAndroidManager.onInterstitialFailedEvent("no fill");
+		if (hasAds) InMobiAndroidManager.onInterstitialLoadedEvent?.Invoke();
+		else InMobiAndroidManager.onInterstitialFailedEvent?.Invoke("no fill");
 	}
 
 	public static void showInterstitial(string interstitialName) { Console.WriteLine("InMobi showInterstitial " + interstitialName); }

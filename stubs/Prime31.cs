@@ -19,8 +19,7 @@ namespace Prime31
 
 		public static void fetchAdsForSpace(string adSpace, FlurryAdPlacement placement)
 		{
-			Action<string> answer = hasAds ? FlurryAndroidManager.spaceDidReceiveAdEvent : FlurryAndroidManager.spaceDidFailToReceiveAdEvent;
-			if (answer != null) answer(adSpace);
+			(hasAds ? FlurryAndroidManager.spaceDidReceiveAdEvent : FlurryAndroidManager.spaceDidFailToReceiveAdEvent)?.Invoke(adSpace);
 		}
 
 		public static void displayAd(string adSpace, FlurryAdPlacement placement, long timeout) { Console.WriteLine("Flurry displayAd " + adSpace); }

@@ -103,7 +103,7 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			string[] path = name.TrimStart('/').Split('/');
-			if (path.Length == 1) return Engine.All().FirstOrDefault(g => g.name == name);
+			if (path.Length == 1) return Engine.All().FirstOrDefault(g => g.name == path[0]);
 			GameObject found = Engine.roots.FirstOrDefault(g => g.name == path[0]);
 			for (int i = 1; found != null && i < path.Length; i++)
 				found = found.transform.children.Select(t => t.gameObject).FirstOrDefault(g => g.name == path[i]);
