@@ -119,6 +119,7 @@ public static class Program
 			case "destroybanner": ads.GetComponent<MyAdNetworkSelectManager>().DestroyBanner(); break;
 			case "interstitial": ads.GetComponent<MyAdNetworkSelectManager>().ShowInterstitial(); break;
 			case "video": ads.GetComponent<MyVideoAdManager>().PlayVideo(); break;
+			case "videoend": Prime31.FlurryAds.playToEnd(MyGameConstants.FLURRY_ID_VIDEO); break;
 			case "pause": Engine.Broadcast("OnApplicationPause", true); break;
 			case "resume": Engine.Broadcast("OnApplicationPause", false); break;
 			case "screen": Print(GameObject.Find("UI Root"), ""); break;

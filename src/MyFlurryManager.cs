@@ -141,7 +141,6 @@ public class MyFlurryManager : MonoBehaviour
 		else if(adSpace.Equals(MyGameConstants.FLURRY_ID_VIDEO))
 		{
 			FlurryAds.displayAd(MyGameConstants.FLURRY_ID_VIDEO, FlurryAdPlacement.Custom, 1000 );
-			VideoAdManager.giveCoinsForPlayingVideo();
 		}
 	}
 	
@@ -150,6 +149,8 @@ public class MyFlurryManager : MonoBehaviour
 	{
 		FlurryAds.removeAd(adSpace);
 		Debug.Log( "My Flurry onVideoCompletedEvent: " + adSpace );
+		if(adSpace.Equals(MyGameConstants.FLURRY_ID_VIDEO))
+			VideoAdManager.giveCoinsForPlayingVideo();
 	}
 	
 	private void onAdClosedEvent( string adSpace )

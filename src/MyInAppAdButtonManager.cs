@@ -8,6 +8,7 @@ public class MyInAppAdButtonManager : MonoBehaviour {
 	private string _name = null;
 	private string _description = null;
 	private string _url = null;
+	private Texture2D iconTexture = null;
 	
 	public string appOrder
 	{
@@ -63,7 +64,15 @@ public class MyInAppAdButtonManager : MonoBehaviour {
 		string iconURL = MyGameConstants.IN_APP_AD_ICON_FOLDER + _icon;
 		WWW www = new WWW(iconURL);
 	    yield return www;
+		if(www.error != null)
+			yield break;
 		UITexture texture_icon = gameObject.GetComponentInChildren<UITexture>();
-		texture_icon.mainTexture = www.texture;
+		texture_icon.mainTexture = iconTexture = www.texture;
+	}
+
+	private void OnDestroy()
+	{
+		if(iconTexture != null)
+			Destroy(iconTexture);
 	}
 }

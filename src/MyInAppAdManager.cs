@@ -38,6 +38,7 @@ public class MyInAppAdManager : MonoBehaviour {
 	{
 		if(pause == false)
 		{
+			StopAllCoroutines();
 			OnEnable();
 		}
 	}

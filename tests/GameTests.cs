@@ -131,16 +131,21 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void ReceivedVideoAddsCoinsUpToTheDailyLimit()
+	public void VideoPlayedToItsEndAddsCoinsUpToTheDailyLimit()
 	{
 		FlurryAds.hasAds = true;
 		Start();
-		for (int i = 0; i <= MyGameConstants.MAX_VIDEO_PLAY_PER_DAY; i++) Run("video");
+		for (int i = 0; i <= MyGameConstants.MAX_VIDEO_PLAY_PER_DAY; i++)
+		{
+			Run("video");
+			Run("videoend");
+		}
 		int coins = MyGameConstants.COIN_FIRST_TIME + MyGameConstants.MAX_VIDEO_PLAY_PER_DAY * MyGameConstants.COIN_WATCH_VIDEO;
 		Assert.Equal(coins, MyPlayerPrefsManager.loadCoin());
 
 		MyPlayerPrefsManager.saveVideoDate("2000-01-01");
 		Run("video");
+		Run("videoend");
 		Assert.Equal(coins + MyGameConstants.COIN_WATCH_VIDEO, MyPlayerPrefsManager.loadCoin());
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's scene objects and script lifecycle (the engine is not rebuilt here):
-// named objects in a hierarchy, components, Awake/OnEnable/Start/OnDisable, SendMessage and coroutines.
+// named objects in a hierarchy, components, Awake/OnEnable/Start/OnDisable/OnDestroy, SendMessage and coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,7 +8,13 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class Component
+	// The base of what the engine holds; a destroyed one is printed.
+	public class Object
+	{
+		public static void Destroy(Object obj) { Console.WriteLine("Destroy " + obj.GetType().Name); }
+	}
+
+	public class Component : Object
 	{
 		public GameObject gameObject;
 		internal bool awoken;
@@ -48,7 +54,9 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 
-		public void StartCoroutine(IEnumerator routine) { Engine.Step(routine); }
+		public void StartCoroutine(IEnumerator routine) { Engine.Step(this, routine); }
+
+		public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
 	}
 
 	public class GameObject
@@ -116,7 +124,7 @@ namespace UnityEngine
 	{
 		internal static List<GameObject> roots = new List<GameObject>();
 		private static List<Component> pendingStart = new List<Component>();
-		private static List<IEnumerator> routines = new List<IEnumerator>();
+		internal static List<(MonoBehaviour owner, IEnumerator routine)> routines = new List<(MonoBehaviour, IEnumerator)>();
 
 		public static bool Busy { get { return routines.Count > 0; } }
 
@@ -157,15 +165,16 @@ namespace UnityEngine
 				if (t.gameObject.activeSelf) Changed(t.gameObject, active);
 		}
 
-		internal static void Step(IEnumerator routine)
+		internal static void Step(MonoBehaviour owner, IEnumerator routine)
 		{
-			if (routine.MoveNext()) routines.Add(routine);
+			if (routine.MoveNext()) routines.Add((owner, routine));
 		}
 
-		// Takes an object and its children out of the scene at once.
+		// Takes an object and its children out of the scene at once; their started scripts get OnDestroy.
 		public static void Remove(GameObject go)
 		{
 			if (go.activeInHierarchy) Changed(go, false);
+			foreach (Component c in Tree(go).SelectMany(g => g.components).Where(c => c.awoken).ToArray()) Call(c, "OnDestroy");
 			go.transform.parent = null;
 			roots.Remove(go);
 		}
@@ -177,13 +186,13 @@ namespace UnityEngine
 			{
 				if (!c.gameObject.activeInHierarchy) continue;
 				pendingStart.Remove(c);
-				if (Call(c, "Start") is IEnumerator routine) Step(routine);
+				if (Call(c, "Start") is IEnumerator routine) Step((MonoBehaviour)c, routine);
 			}
-			foreach (IEnumerator routine in routines.ToArray())
+			foreach ((MonoBehaviour owner, IEnumerator routine) running in routines.ToArray())
 			{
-				if (routine.Current is WWW www && !www.isDone) continue;
-				routines.Remove(routine);
-				Step(routine);
+				if (running.routine.Current is WWW www && !www.isDone) continue;
+				routines.Remove(running);
+				Step(running.owner, running.routine);
 			}
 		}
 

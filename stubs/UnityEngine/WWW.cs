@@ -55,7 +55,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Texture
+	public class Texture : Object
 	{
 		public int width;
 		public int height;
