@@ -91,7 +91,7 @@ public class MyInAppAdManager : MonoBehaviour {
 		for(int i = 0 ; i < adLength ; i++) 
 		{
 			GameObject lblAdOrderNew = NGUITools.AddChild(Grid, LblAdOrder_Prefab);						
-			lblAdOrderNew.name = (MyGameConstants.PREFIX_IP_APP_AD_ID + i).ToString();
+			lblAdOrderNew.name = (MyGameConstants.PREFIX_IN_APP_AD_ID + i).ToString();
 			MyInAppAdButtonManager InAppButtonManager = lblAdOrderNew.GetComponent<MyInAppAdButtonManager>();
 
 			InAppButtonManager.appOrder = (i+1).ToString();
